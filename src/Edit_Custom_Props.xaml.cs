@@ -153,7 +153,7 @@ namespace Edit_Custom_Props
         }
         public string[] GetFilesFromDirectory(string strDirIn, string strFilters)
         {
-            string[] strSEFiles = { "" };
+            string[] strSEFiles = { };
             try
             {
                 string[] strExts = strFilters.Split(new char[] { '|' });
@@ -303,7 +303,18 @@ namespace Edit_Custom_Props
                                     }
                                     else if (bEditProp == true)
                                     {
-                                        pi_prop.Value = txtPropValue.Text;
+                                        if (propertyType == ePropType.ePropText)
+                                            pi_prop.Value = txtPropValue.Text;
+                                        else if (propertyType == ePropType.ePropNumber)
+                                        {
+                                            int intText;
+                                            int.TryParse(txtPropValue.Text, out intText);
+                                            pi_prop.Value = intText;
+                                        }
+                                        else if (propertyType == ePropType.ePropDate)
+                                            pi_prop.Value = txtDatePicker.SelectedDate;
+                                        else
+                                            pi_prop.Value = rbYes.IsChecked == true;
                                         count++;
                                         pi_propSets.Save();
                                         break;
@@ -326,7 +337,7 @@ namespace Edit_Custom_Props
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Message);
+                MessageBox.Show(strCurrFile + "\n\n" + ex.Message + "\n\nThe files after it were not processed.", "Update failed", MessageBoxButton.OK, MessageBoxImage.Hand, MessageBoxResult.None);
             }
             finally
             {
@@ -339,7 +350,8 @@ namespace Edit_Custom_Props
                 if (ci_pso != null)
                 {
                     ci_pso.Close();
-                    Marshal.ReleaseComObject(ci_pso);
+                    if (Marshal.IsComObject(ci_pso))
+                        Marshal.ReleaseComObject(ci_pso);
                     ci_pso = null;
                 }
             }
