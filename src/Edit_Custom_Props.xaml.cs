@@ -88,8 +88,7 @@ namespace Edit_Custom_Props
         private void DrawWindow_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             DragMove();
-            int clickcnt = e.ClickCount;
-            if (clickcnt == 2)
+            if (e.ClickCount == 2)
             {
                 WindowNormalMaximize();
             }
@@ -253,7 +252,7 @@ namespace Edit_Custom_Props
                 {
                     strCurrFile = strSEFile;
                     ci_pso = new SolidEdgeFileProperties.PropertySets();
-                    ci_pso.Open((strSEFile), false);
+                    ci_pso.Open(strSEFile, false);
                     foreach (SolidEdgeFileProperties.Properties pi_propSets in ci_pso)
                     {
                         //Custom property sets
